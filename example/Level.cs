@@ -1,5 +1,5 @@
-// Example host doing the engine's part for src/: builds the level of the active scene, runs frames,
-// and turns typed commands into input, trigger contacts and clicks, printing a line after each.
+// Example host: builds the level, runs frames, and turns typed commands into input, trigger
+// contacts and clicks, printing a state line after each.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public static class Level
 {
-    // The objects of the level last built, by name, destroyed ones too.
+    // The level's objects by name, destroyed ones too.
     public static Dictionary<string, GameObject> objects;
     static Dictionary<string, Action> clicks;
 

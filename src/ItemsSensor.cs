@@ -55,6 +55,10 @@ public class ItemsSensor : MonoBehaviour
             box.Play("BOXClose");
             TakeButton.SetActive(false);
         }
+        if (other.gameObject.tag == "door")
+        {
+            OpenDoorButton.SetActive(false);
+        }
     }
 
     public void TakeItem()

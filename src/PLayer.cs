@@ -103,8 +103,11 @@ public void Reload()
 
 public void TakeDamage(float Damage)
 {
-    // Health is never clamped or checked for zero here; it can go negative.
     health = health - Damage; 
+    if (health <= 0)
+    {
+        Die();
+    }
 }
 
 public void GetItem(int itemID)

@@ -38,6 +38,7 @@ public class Sensor : MonoBehaviour
         {
             Torel.AttackingPlayer = false;
             Torel.Looking = false;
+            Torel.CancelInvoke("Shoot");
         }
     }
 }

@@ -31,8 +31,7 @@ public class Torel : MonoBehaviour
     {
         if (AttackingPlayer)
         {
-            // Each shot follows 2 s after the previous call; re-entering the sensor starts another
-            // chain.
+            // Each shot follows 2 s after the previous call, until the player leaves the sensor.
             Invoke("Shoot", 2f);
         }
     }

@@ -8,7 +8,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        // Called with each scene activated, after the old scene's objects are destroyed: the host builds it.
+        // The host builds each scene activated, after the old objects are destroyed.
         public static Action<Scene> sceneLoaded;
         static Scene active;
         static AsyncOperation loading;

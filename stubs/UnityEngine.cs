@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, not the engine: the members that src/ calls, plus the player loop,
-// input and scene hook that the example host drives.
+// Stand-in for the Unity engine, not the engine: the members that src/ calls, and a player loop
+// that the host drives.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,7 +48,7 @@ public struct Vector3
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 }
 
-// A rotation; the maths is System.Numerics'. Euler angles are degrees, applied Z, X, then Y.
+// A rotation over System.Numerics; Euler angles in degrees, applied Z, X, then Y.
 public struct Quaternion
 {
     internal N.Quaternion q;
@@ -84,7 +84,7 @@ public static class Time
     public static float deltaTime => 0.02f;
 }
 
-// Keys and buttons as the host sets them: held keys, and Fire1 pressed for this frame.
+// Input as the host sets it: held keys, and Fire1 down this frame.
 public static class Input
 {
     public static HashSet<KeyCode> held = new();
@@ -212,6 +212,7 @@ public class MonoBehaviour : Component
         GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
 
     public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add((this, methodName, Time.now + time));
+    public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => i.behaviour == this && i.method == methodName);
 
     // Runs at once to the first yield; each yield resumes next frame.
     public void StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);

@@ -95,15 +95,15 @@ public class LevelTests
         Has(Run("enter LaserBeam"), "health=75", "hp=0.75");
         Has(Run("exit LaserBeam", "wait 1.5"), "laser=off");
         Assert.StartsWith("no active LaserBeam", Run("enter LaserBeam"));
+        Has(Run("wait 1.5", "enter LaserBeam", "enter LaserBeam", "enter LaserBeam"), "health=100");
     }
 
     [Fact]
-    public void TurretSensesLooksAndShootsOnceMoreAfterThePlayerLeaves()
+    public void TurretSensesLooksAndShootsUntilThePlayerLeaves()
     {
-        Has(Play("enter TurretSensor"), "turret=90");
-        Has(Run("wait 2", "exit TurretSensor"), "health=90");
-        Has(Run("wait 2"), "health=80");
-        Has(Run("wait 4"), "health=80");
+        Has(Play("enter TurretSensor", "wait 1", "exit TurretSensor", "enter TurretSensor"), "turret=90");
+        Has(Run("wait 3"), "health=90");
+        Has(Run("wait 2", "exit TurretSensor", "wait 4"), "health=80", "turret=90");
     }
 
     [Fact]
@@ -120,8 +120,6 @@ public class LevelTests
         Has(Run("wait 0.1"), "progress=0.56");
         Has(Run("wait 0.5"), "scene=2", "loading=off", "progress=0.00");
     }
-
-    // The rules that the jobs rest on.
 
     [Fact]
     public void DoorButtonOnlyForItemOne()
